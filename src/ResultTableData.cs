@@ -13,6 +13,15 @@ namespace Robot
     }
 
     /// <summary>
+    /// 用于带返回数据操作的结果类
+    /// </summary>
+    /// <typeparam name="T"></typeparam>
+    public class ResultData<T> : ResultWithoutData
+    {
+        public T Data;
+    }
+
+    /// <summary>
     /// Description: ResultWithoutData
     ///     用于不带返回数据操作的结果类
     /// </summary>

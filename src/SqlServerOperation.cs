@@ -7,7 +7,7 @@ namespace Robot
     /// <summary>
     /// MSSQL数据库操作抽象实现
     /// </summary>
-    class SqlServerOperation : IDefaultOperation
+    public class SqlServerOperation : IDefaultOperation
     {
         #region 基本操作
         public DbDataAdapter GetDefaultDataAdapter(string sql, string connString)

@@ -163,7 +163,7 @@ namespace Robot
                 }
                 foreach (string file in filenames)
                 {
-                    FileStream fs = File.OpenRead(path + file);
+                    FileStream fs = File.OpenRead(Path.Combine(path, file));
                     byte[] buffer = new byte[fs.Length];
                     fs.Read(buffer, 0, Convert.ToInt32(fs.Length));
                     string filename = Path.GetFileName(path + file);
