@@ -104,20 +104,21 @@ namespace Robot
         public string GetPagedQuerySql(string Sql, string KeyField, string OrderField, int InNum, int NotInNum, bool IsDesc)
         {
             string sql = "";
+            var Order = "";
             if (!string.IsNullOrWhiteSpace(OrderField))
             {
-                var Order = " order by " + OrderField;
+                Order = " order by " + OrderField;
                 if (IsDesc)
                 {
-                    sql += " desc";
+                    Order += " desc";
                 }
             }
-            var sign = IsDesc ? "<=" : ">=";
+            var sign = IsDesc ? "<" : ">";
             var func = IsDesc ? "min" : "max";
             var desc = IsDesc ? "desc" : "";
             if (NotInNum <= 0)
             {
-                sql = "with temp as (" + Sql + ") select top " + InNum + " * from temp order by " + OrderField + " " + desc + "";
+                sql = "with temp as (" + Sql + ") select top " + InNum + " * from temp" + Order;
             }
             else
             {

@@ -62,7 +62,7 @@ namespace Robot
                     filesname = filesname + Groupuid + directoryName + ",";
                     directoryName = addres + "\\" + Groupuid + directoryName;
                     FileStream fsread = File.Create(directoryName);
-                    byte[] readbyte = new byte[size - readnum];
+                    byte[] readbyte = new byte[size];
                     readnum = s.Read(readbyte, 0, readbyte.Length);
                     if (size <= 0)
                     {
@@ -100,7 +100,7 @@ namespace Robot
                         directoryName = addres + "\\" + directoryName;
                     }
                     FileStream fsread = File.Create(directoryName);
-                    byte[] readbyte = new byte[size - readnum];
+                    byte[] readbyte = new byte[size];
                     readnum = s.Read(readbyte, 0, readbyte.Length);
                     if (size <= 0)
                     {
@@ -163,7 +163,7 @@ namespace Robot
                 }
                 foreach (string file in filenames)
                 {
-                    FileStream fs = File.OpenRead(Path.Combine(path, file));
+                    FileStream fs = File.OpenRead(fnames == "" ? file : Path.Combine(path, file));
                     byte[] buffer = new byte[fs.Length];
                     fs.Read(buffer, 0, Convert.ToInt32(fs.Length));
                     string filename = Path.GetFileName(path + file);
@@ -226,6 +226,7 @@ namespace Robot
                     s.Close();
                     s.Dispose();
                     returnBytes = File.ReadAllBytes(path);
+                    File.Delete(path);
                 }
             }
             catch

@@ -123,6 +123,10 @@ namespace Robot.Json
                     inQuoteEx = true;
                     buffer.Append(ch);
                 }
+                else if (inPropertyValue == true && inQuoteEx == true && ch == '\\')
+                {
+                    buffer.Append(ch).Append(jsonString[++i]);
+                }
                 else if (inPropertyValue == true && inQuoteEx == true && ch == '"')
                 {
                     inQuoteEx = false;

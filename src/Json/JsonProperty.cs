@@ -118,6 +118,10 @@ namespace Robot.Json
                     result.Add(property);
                     start = i + 1;
                 }
+                else if (inQuote && items[i] == '\\')
+                {
+                    i++;
+                }
                 else if (items[i] == '"')
                 {
                     inQuote = !inQuote;

@@ -11,9 +11,9 @@ namespace Robot.Tests
         public void ReadsEveryKindOfValue()
         {
             JsonObject obj = JsonObject.Parse("{\"Name\": \"张三, 李四\", \"Age\":27, \"Ok\":true, \"None\":null, " +
-                "\"Mark\":{\"Sec1\":50,\"Sec2\":\"a}b\"}, \"List\":[1, \"x,y\", [], {\"La\":200}], \"Last\": -1.5e2 }");
+                "\"Mark\":{\"Sec1\":50,\"Sec2\":\"a}b\"}, \"List\":[1, \"x,y\", [], {\"La\":200}, \"x\\\",y\"], \"Say\": \"1\\\" tall, \\\\\", \"Last\": -1.5e2 }");
 
-            Assert.Equal(new[] { "Name", "Age", "Ok", "None", "Mark", "List", "Last" }, obj.GetPropertyNames());
+            Assert.Equal(new[] { "Name", "Age", "Ok", "None", "Mark", "List", "Say", "Last" }, obj.GetPropertyNames());
             Assert.Equal("张三, 李四", obj.Properties<string>("name"));
             Assert.Equal("27", obj["Age"].GetValue<string>());
             Assert.Equal(JsonType.Number, obj["Age"].Type);
@@ -22,12 +22,14 @@ namespace Robot.Tests
             Assert.Null(obj.Properties<string>("None"));
             Assert.Equal(JsonType.Null, obj["None"].Type);
             Assert.Equal("a}b", obj.Properties<JsonObject>("Mark").Properties<string>("Sec2"));
+            Assert.Equal("1\\\" tall, \\\\", obj.Properties<string>("Say"));
             Assert.Equal("-1.5e2", obj.Properties<string>("Last"));
 
             List<JsonProperty> list = obj.Properties<List<JsonProperty>>("List");
-            Assert.Equal(4, list.Count);
+            Assert.Equal(5, list.Count);
             Assert.Equal("x,y", list[1].GetValue<string>());
             Assert.Empty(list[2].GetValue<List<JsonProperty>>());
+            Assert.Equal("x\\\",y", list[4].GetValue<string>());
             Assert.Equal("200", list[3].GetValue<JsonObject>().Properties<string>("La"));
 
             Assert.True(obj.HasProperty("Mark"));

@@ -14,9 +14,9 @@ namespace Robot.Tests
                 op.GetPagedQuerySql2("select * from t", "id", 11, 21, true));
             Assert.Equal("select * from (select row_number() over(order by a DESC,b DESC)r,* from (select * from t)t)t where t.r>=1 and t.r< 11",
                 op.GetPageQuerySqlByMoreOrderField("select * from t", "a,b", 1, 11, true));
-            Assert.Equal("with temp as (select * from t) select top 10 * from temp order by id ",
+            Assert.Equal("with temp as (select * from t) select top 10 * from temp order by id",
                 op.GetPagedQuerySql("select * from t", "id", "id", 10, 0, false));
-            Assert.Equal("with temp as (select * from t) select top 10 * from temp where id <= ( select min(id) from ( select top 20 id from temp order by id desc ) t ) order by id desc",
+            Assert.Equal("with temp as (select * from t) select top 10 * from temp where id < ( select min(id) from ( select top 20 id from temp order by id desc ) t ) order by id desc",
                 op.GetPagedQuerySql("select * from t", "id", "id", 10, 20, true));
         }
 

@@ -7,7 +7,7 @@ namespace Robot.Tests
 {
     public class ZipOperTests : IDisposable
     {
-        private readonly string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        private readonly string root = Guid.NewGuid().ToString();
         private readonly string input;
         private readonly ZipOper zip = new ZipOper();
 
@@ -34,7 +34,7 @@ namespace Robot.Tests
         {
             string all = zip.DirectoryToZip(input, Path.Combine(root, "zips"), "");
             string outGuid = NewFolder("guid");
-            string[] names = zip.ZipToFile(all, outGuid, 100).TrimEnd(',').Split(',');
+            string[] names = zip.ZipToFile(all, outGuid, 5).TrimEnd(',').Split(',');
             Assert.Equal(2, names.Length);
             foreach (string name in names)
             {
@@ -42,10 +42,11 @@ namespace Robot.Tests
                 Assert.Equal(File.ReadAllText(input + name.Substring(36)), File.ReadAllText(Path.Combine(outGuid, name)));
             }
 
-            string named = zip.DirectoryToZip(input, Path.Combine(root, "zips"), "b.txt");
+            string named = zip.DirectoryToZip(input, Path.Combine(root, "zips"), "b.txt,a.txt");
             string outPlain = NewFolder("plain");
-            Assert.Equal("b.txt,", zip.ZipToFile(named, outPlain, 100, false));
+            Assert.Equal("b.txt,a.txt,", zip.ZipToFile(named, outPlain, 5, false));
             Assert.Equal("zip world", File.ReadAllText(Path.Combine(outPlain, "b.txt")));
+            Assert.Equal("hello", File.ReadAllText(Path.Combine(outPlain, "a.txt")));
         }
 
         [Fact]
