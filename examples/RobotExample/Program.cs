@@ -25,7 +25,7 @@ namespace RobotExample
                 #endregion
 
                 #region 打包与解包
-                string folder = Path.GetFullPath(args[1]) + Path.DirectorySeparatorChar;
+                string folder = args[1] + Path.DirectorySeparatorChar;
                 string work = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
                 int size = 0;
                 foreach (string file in Directory.GetFiles(folder))
