@@ -55,21 +55,21 @@ namespace Robot
             ZipEntry theEntry;
             while ((theEntry = s.GetNextEntry()) != null)
             {
-                string directoryName = Path.GetFileName(theEntry.Name);
-                if (directoryName != "")
+                string fileName = Path.GetFileName(theEntry.Name);
+                if (fileName != "")
                 {
-                    string Groupuid = System.Guid.NewGuid().ToString();
-                    filesname = filesname + Groupuid + directoryName + ",";
-                    directoryName = addres + "\\" + Groupuid + directoryName;
-                    FileStream fsread = File.Create(directoryName);
+                    string uid = System.Guid.NewGuid().ToString();
+                    filesname = filesname + uid + fileName + ",";
+                    fileName = addres + "\\" + uid + fileName;
+                    FileStream fsWrite = File.Create(fileName);
                     byte[] readbyte = new byte[size];
                     readnum = s.Read(readbyte, 0, readbyte.Length);
                     if (size <= 0)
                     {
                         break;
                     }
-                    fsread.Write(readbyte, 0, readnum);
-                    fsread.Close();
+                    fsWrite.Write(readbyte, 0, readnum);
+                    fsWrite.Close();
                 }
             }
             s.Close();
@@ -85,29 +85,29 @@ namespace Robot
             ZipEntry theEntry;
             while ((theEntry = s.GetNextEntry()) != null)
             {
-                string directoryName = Path.GetFileName(theEntry.Name);
-                if (directoryName != "")
+                string fileName = Path.GetFileName(theEntry.Name);
+                if (fileName != "")
                 {
                     if (GUIDName == true)
                     {
-                        string Groupuid = System.Guid.NewGuid().ToString();
-                        filesname = filesname + Groupuid + directoryName + ",";
-                        directoryName = addres + "\\" + Groupuid + directoryName;
+                        string uid = System.Guid.NewGuid().ToString();
+                        filesname = filesname + uid + fileName + ",";
+                        fileName = addres + "\\" + uid + fileName;
                     }
                     else
                     {
-                        filesname = filesname + directoryName + ",";
-                        directoryName = addres + "\\" + directoryName;
+                        filesname = filesname + fileName + ",";
+                        fileName = addres + "\\" + fileName;
                     }
-                    FileStream fsread = File.Create(directoryName);
+                    FileStream fsWrite = File.Create(fileName);
                     byte[] readbyte = new byte[size];
                     readnum = s.Read(readbyte, 0, readbyte.Length);
                     if (size <= 0)
                     {
                         break;
                     }
-                    fsread.Write(readbyte, 0, readnum);
-                    fsread.Close();
+                    fsWrite.Write(readbyte, 0, readnum);
+                    fsWrite.Close();
                 }
             }
             s.Close();
