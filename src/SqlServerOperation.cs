@@ -70,7 +70,7 @@ namespace Robot
 
         public DbParameter GetDbParameter(string name, object value)
         {
-            return new SqlParameter(GetDbParameter(name), value == null ? (object)System.DBNull.Value : value);
+            return new SqlParameter(GetDbParameter(name), value == null ? System.DBNull.Value : value);
         }
 
         #endregion

@@ -32,8 +32,7 @@ namespace Robot
             FileStream fileToZip = new FileStream(path, FileMode.Open);
             byte[] bytes = new byte[fileToZip.Length];
             //将fileToZip流对象取转成字节流
-            int intSize = Convert.ToInt32(fileToZip.Length);
-            fileToZip.Read(bytes, 0, intSize);
+            fileToZip.Read(bytes, 0, bytes.Length);
             fileToZip.Close();
             //返回字节流
             return bytes;
@@ -156,23 +155,21 @@ namespace Robot
             using (ZipOutputStream s = new ZipOutputStream(File.Create(address)))
             {
                 s.SetLevel(6);
-                string[] fnamearray = fnames.Split(',');
                 if (fnames != "")
                 {
-                    filenames = fnamearray;
+                    filenames = fnames.Split(',');
                 }
                 foreach (string file in filenames)
                 {
                     FileStream fs = File.OpenRead(fnames == "" ? file : Path.Combine(path, file));
                     byte[] buffer = new byte[fs.Length];
-                    fs.Read(buffer, 0, Convert.ToInt32(fs.Length));
-                    string filename = Path.GetFileName(path + file);
-                    ZipEntry entry = new ZipEntry(filename);
+                    fs.Read(buffer, 0, buffer.Length);
+                    ZipEntry entry = new ZipEntry(Path.GetFileName(path + file));
                     crc32.Reset();
                     crc32.Update(buffer);
                     entry.Crc = crc32.Value;
                     s.PutNextEntry(entry);
-                    s.Write(buffer, 0, Convert.ToInt32(fs.Length));
+                    s.Write(buffer, 0, buffer.Length);
                     fs.Close();
                 }
                 s.Finish();
@@ -212,13 +209,13 @@ namespace Robot
                         {
                             var fs = File.OpenRead(file);
                             byte[] buffer = new byte[fs.Length];
-                            fs.Read(buffer, 0, Convert.ToInt32(fs.Length));
+                            fs.Read(buffer, 0, buffer.Length);
                             ZipEntry entry = new ZipEntry(Path.GetFileName(file));
                             crc32.Reset();
                             crc32.Update(buffer);
                             entry.Crc = crc32.Value;
                             s.PutNextEntry(entry);
-                            s.Write(buffer, 0, Convert.ToInt32(fs.Length));
+                            s.Write(buffer, 0, buffer.Length);
                             fs.Close();
                         }
                     }
@@ -232,10 +229,6 @@ namespace Robot
             catch
             {
                 returnBytes = null;
-            }
-            finally
-            {
-
             }
             return returnBytes;
         }

@@ -138,7 +138,7 @@ namespace Robot.Json
                     if (current != null)
                     {
                         string value = buffer.ToString();
-                        current.Parse(ref (value));
+                        current.Parse(ref value);
                     }
                     inPropertyValue = false;
                     buffer.Length = 0;
@@ -153,7 +153,7 @@ namespace Robot.Json
             if (buffer.Length > 0 && current != null && current.Type == JsonType.Null)//处理最后一个Property
             {
                 string value = buffer.ToString();
-                current.Parse(ref (value));
+                current.Parse(ref value);
             }
             #endregion
 
